@@ -1835,7 +1835,7 @@ namespace VelmeVo
                 DebugMessages.Add("Business object " + AVBusinessObject + " niet kunnen openen");
                 return null;
             }
-            bool NietGevonden = true;
+            bool NietGevonden = false;
             for (int i = 0; i < NweData.Rows.Count; i++)
             {
                 if (LocateString == "")
@@ -1904,7 +1904,7 @@ namespace VelmeVo
                 {
                     string sFieldName = NweData.Columns[j].ColumnName;
                                   
-                    if (!NietGevonden && sFieldName.ToUpper().Trim() != LocateString.ToUpper().Trim())
+                    if (!NietGevonden && sFieldName.ToUpper().Trim() != "LOCATESTRING")
                     {
                         string sDataType = NweData.Rows[i][sFieldName].GetType().ToString();
                         if (sDataType == "System.String")

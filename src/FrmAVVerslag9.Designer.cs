@@ -103,6 +103,7 @@ namespace VelmeVo
             knLocatie.Text = "...";
             toolTip1.SetToolTip(knLocatie, "Blader naar de directory");
             knLocatie.UseVisualStyleBackColor = true;
+            knLocatie.Click += knLocatie_Click;
             // 
             // knExport
             // 
@@ -122,6 +123,7 @@ namespace VelmeVo
             knSluiten.TabIndex = 8;
             knSluiten.Text = "Sluiten";
             knSluiten.UseVisualStyleBackColor = true;
+            knSluiten.Click += knSluiten_Click;
             // 
             // knOphalen
             // 

@@ -77,8 +77,23 @@ namespace VelmeVo
         }
         private void knExport_Click(object sender, EventArgs e)
         {
-            Program.oAV.AvKopieerCRS_TRLB(Program.Admin, mcbAdministraties.SelectedValue.ToString(), Program.AV);
+            DataTable Resultaat = Program.oAV.AvKopieerCRS_TRLB(Program.Admin, mcbAdministraties.SelectedValue.ToString(), Program.AV);
+            Excel.ExportdtNaarCSV(tbLocatie.Text + mcbAdministraties.SelectedValue.ToString() + ".csv", Resultaat, true, ';');
             ZendatixMessageBoxNew.Show("Test");
+        }
+        private void knLocatie_Click(object sender, EventArgs e)
+        {
+            using (var Keuze = new FolderBrowserDialog())
+            {
+                if (Keuze.ShowDialog() == DialogResult.OK)
+                {
+                    tbLocatie.Text = Keuze.SelectedPath + "\\";
+                }
+            }
+        }
+        private void knSluiten_Click(object sender, EventArgs e)
+        {
+            this.Close();
         }
     }
 }
