@@ -132,17 +132,15 @@ namespace VelmeVo.Tests
 
     /// <summary>
     /// Answers the modal dialogs that appear while it lives, as a user would: message boxes are
-    /// read and closed, an input box gets the next answer, the sign-in dialog gets a user.
+    /// read and closed, an input box is cancelled, the sign-in dialog gets a user.
     /// </summary>
     public sealed class Dialogen : IDisposable
     {
         public readonly List<string> Meldingen = new List<string>();
-        private readonly Queue<string> antwoorden;
         private readonly Timer timer = new Timer { Interval = 50 };
 
-        public Dialogen(params string[] antwoorden)
+        public Dialogen()
         {
-            this.antwoorden = new Queue<string>(antwoorden);
             timer.Tick += Beantwoord;
             timer.Start();
         }
@@ -158,8 +156,7 @@ namespace VelmeVo.Tests
                 }
                 else if (f.Controls["tbAntwoord"] != null)
                 {
-                    f.Controls["tbAntwoord"].Text = antwoorden.Count > 0 ? antwoorden.Dequeue() : "";
-                    f.DialogResult = DialogResult.OK;
+                    f.DialogResult = DialogResult.Cancel;
                 }
                 else if (f is FrmAVAanlog)
                 {

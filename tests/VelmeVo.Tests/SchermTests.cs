@@ -9,8 +9,16 @@ using Xunit;
 
 namespace VelmeVo.Tests
 {
-    public class SchermTests
+    public class SchermTests : IDisposable
     {
+        /// <summary>Answers every modal dialog of a test, so that none is left waiting.</summary>
+        private readonly Dialogen dialogen = new Dialogen();
+
+        public void Dispose()
+        {
+            dialogen.Dispose();
+        }
+
         /// <summary>Reaches the form's protected handles, as AvOpen would have set them.</summary>
         private class OpenItemScherm : FrmAVOpenItem
         {
@@ -23,7 +31,6 @@ namespace VelmeVo.Tests
         {
             var av = Hulp.Verbinding();
             using (var scherm = new OpenItemScherm())
-            using (var dialogen = new Dialogen())
             {
                 scherm.Show();
                 Application.DoEvents();
@@ -64,7 +71,6 @@ namespace VelmeVo.Tests
         {
             var av = Hulp.Verbinding();
             using (var scherm = new FrmAVVerslag9())
-            using (var dialogen = new Dialogen())
             {
                 scherm.Show();
                 Application.DoEvents();
@@ -93,7 +99,6 @@ namespace VelmeVo.Tests
         {
             var av = Hulp.Verbinding();
             using (var scherm = new frmAVTConversieContactManager())
-            using (var dialogen = new Dialogen("0"))
             {
                 scherm.Show();
                 Hulp.Klik(scherm, "knAccoutView");
@@ -124,7 +129,6 @@ namespace VelmeVo.Tests
         {
             Hulp.Verbinding();
             using (var scherm = new FactureerScherm())
-            using (var dialogen = new Dialogen())
             {
                 scherm.Show();
                 scherm.Controls["tbFormulierNaam"].Text = "100";
@@ -197,7 +201,6 @@ namespace VelmeVo.Tests
         {
             using (var conversie = new frmAVTConversieContactManager())
             using (var aanlog = new FrmAVAanlog { AanroependFormulier = conversie })
-            using (new Dialogen())
             {
                 aanlog.ShowDialog();
                 Assert.Equal("JAN", aanlog.pubAVGebruiker);
