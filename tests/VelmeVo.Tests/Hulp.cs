@@ -105,11 +105,6 @@ namespace VelmeVo.Tests
             return av;
         }
 
-        public static T Veld<T>(object o, string naam)
-        {
-            return (T)o.GetType().GetField(naam, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
-        }
-
         public static void ZetVeld(object o, string naam, object waarde)
         {
             o.GetType().GetField(naam, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(o, waarde);
