@@ -208,6 +208,9 @@ namespace VelmeVo.Tests
             scheef.Rows[1]["amount"] = -100m;
             Assert.Equal("1", oAV.AvBoekMemoriaal(admin, 9, "MEM", "Correctie", 3, datum, scheef, 3, av));
             Assert.Equal("2", oAV.AvBoekMemoriaal(admin, 9, "MEM", "Correctie", 3, datum, scheef, 3, av));
+            Assert.True(oAV.RemoveDJPage(admin, "MEM", 2, 2));
+            Assert.Equal(new object[] { 1 }, Hulp.Lees("DJ2").Rows.Cast<DataRow>().Select(r => r["PAGE_NRV"]));
+            Assert.Equal(2, Hulp.Lees("dj_line").Rows.Count);
 
             DataTable kas = Maak("Datum:d,ledgercode,SubNummer,DocNummer,OmschrijvingAV,BTWCode,BTWBedrag,Bedrag:m,AVGeboekt:b",
                 new object[] { datum, "8000", "", "", "Verkoop contant", "", "", 50m, false },
