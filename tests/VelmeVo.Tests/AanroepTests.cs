@@ -21,12 +21,7 @@ namespace VelmeVo.Tests
 
         private static DataTable Maak(string kolommen, params object[][] rijen)
         {
-            DataTable t = new DataTable();
-            foreach (string k in kolommen.Split(','))
-            {
-                string[] d = k.Split(':');
-                t.Columns.Add(d[0], d.Length == 1 ? typeof(string) : d[1] == "b" ? typeof(bool) : d[1] == "d" ? typeof(DateTime) : typeof(decimal));
-            }
+            DataTable t = Hulp.Tabel(new DataTable(), kolommen.Split(','));
             foreach (object[] rij in rijen) { t.Rows.Add(rij); }
             return t;
         }

@@ -63,10 +63,14 @@ namespace VelmeVo.Tests
             ds.WriteXml(Path.Combine(Map, "100.xml"), XmlWriteMode.WriteSchema);
         }
 
-        /// <summary>Columns are strings unless marked :b, :d, :i, :f or :m.</summary>
         private static DataTable Tabel(DataSet ds, string naam, params string[] kolommen)
         {
-            DataTable t = ds.Tables.Add(naam);
+            return Tabel(ds.Tables.Add(naam), kolommen);
+        }
+
+        /// <summary>Columns are strings unless marked :b, :d, :i, :f or :m.</summary>
+        public static DataTable Tabel(DataTable t, params string[] kolommen)
+        {
             foreach (string k in kolommen)
             {
                 string[] d = k.Split(':');

@@ -65,7 +65,7 @@ namespace VelmeVo.Tests
                 }
             }
         }
-    
+
         [Fact]
         public void Verslag9HaaltVerslagenOpEnExporteert()
         {
@@ -114,7 +114,7 @@ namespace VelmeVo.Tests
                 Assert.Single(Hulp.Lees("PP1").Rows);
             }
         }
-    
+
         private class FactureerScherm : FrmAVElectronischFactureren
         {
             public DataGridView Grid { get { return dgvSelect; } }
