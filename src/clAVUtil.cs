@@ -70,6 +70,7 @@ namespace VelmeVo
                     try
                     {
                         Audits = Program.oAV.ZoekProjectInJournaal(Program.Admin, Audits, VerkoopDagboekCode);
+                        bRetourStatus = true;
                     }
                     finally
                     {

@@ -36,6 +36,10 @@ namespace VelmeVo.Tests
             DataTable zonderProject = Maak("ORD_NR");
             Assert.False(clAVUtil.LeesFacturen(ref zonderProject, "VK"));
             Assert.Contains("Veld PROJ_CODE is een verplicht veld, bewerking afgebroken", clAVUtil.Foutmeldingen);
+            DataTable projecten = Maak("PROJ_CODE", new object[] { "P1" }, new object[] { "ZZ9" });
+            Assert.True(clAVUtil.LeesFacturen(ref projecten, "VK"));
+            Assert.Equal("F1", projecten.Rows[0]["INV_NR"]);
+            Assert.Equal("Project niet gevonden in verkoopboek", projecten.Rows[1]["AVMELDING"]);
             {
                 Assert.Null(clAVUtil.LeesArtikelen());
                 Assert.StartsWith("Module act_ak is noodzakelijk", dialogen.Meldingen.Single());
