@@ -333,6 +333,7 @@ namespace VelmeVo
             oSetKeyArgs[1] = "dj_page.dj_code";
             oSetKeyArgs[2] = "djc_pgnr";
             oDJ.GetType().InvokeMember("set_key", BindingFlags.InvokeMethod, null, oDJ, oSetKeyArgs);
+            string Resultaat = "Geboekt";
             for (int iPeriod = 1; iPeriod < 13; iPeriod++)
             {
                 Object[] OLocateArgs = new Object[2];
@@ -409,6 +410,11 @@ namespace VelmeVo
                 else
                 {
                     InvokeMethod(oDJ, "cancel_update");
+                    Resultaat = "0";
+                    foreach (DataRow dr in dtMutaties.Rows)
+                    {
+                        if (Convert.ToDateTime(dr["Datum"]).Month == iPeriod) { dr["AVGeboekt"] = false; }
+                    }
                     try
                     {
                         string foutmelding = AVMsg_Last();
@@ -422,7 +428,7 @@ namespace VelmeVo
                     }
                 }
             }
-            return "Geboekt";
+            return Resultaat;
         }
         public string AvBoekKas(Object Admin, Object AV, string DagboekNaam, ref DataTable dtMutaties, string DagboekBladzijdeOmschrijving)
         {
@@ -503,6 +509,7 @@ namespace VelmeVo
             {
                 string foutmelding;
                 InvokeMethod(oDJ, "cancel_update");
+                foreach (DataRow dr in dtMutaties.Rows) { dr["AVGeboekt"] = false; }
                 try
                 {
                     foutmelding = AVMsg_Last();
@@ -2201,7 +2208,12 @@ namespace VelmeVo
                 {"sub_nr","System.String"},
                 {"hdr_desc","System.String"}
             };
-            return AvKopieerAlgemeen(Admin, Adm_Code, AV, "DJ2", FieldNames, null);
+            DataTable dt = AvKopieerAlgemeen(Admin, Adm_Code, AV, "DJ2", FieldNames, null);
+            foreach (DataRow dr in dt.Select())
+            {
+                if (dr["dj_code"].ToString().Trim() != DagboekCode.Trim()) { dt.Rows.Remove(dr); }
+            }
+            return dt;
         }
         public DataTable AvKopieerCRS_TRLB(Object Admin, string Adm_Code, Object AV)
         {
@@ -2332,9 +2344,8 @@ namespace VelmeVo
                 if (ZendatixUtil.Program.ZendatixMedewerker || Program.ShowDebugMessages)
                 {
                     ZendatixUtil.ZendatixMessageBoxNew.Show("Move_First niet gelukt op object " + NaamBusinessObject + ", lege tabel wordt geretourneerd");
-                    
-                    return dt;
                 }
+                return dt;
             }
             do
             {
@@ -3518,12 +3529,6 @@ namespace VelmeVo
                 {"JOUR_PC","System.String"},
                 {"JOUR_PER","System.String"},
                 {"LINK_ID","System.String"},
-                {"EMP_NR","System.String"},
-                {"EMP_NR","System.String"},
-                {"EMP_NR","System.String"},
-                {"EMP_NR","System.String"},
-                {"EMP_NR","System.String"},
-                {"EMP_NR","System.String"},
                 {"EMP_NR","System.String"}
             };
             string[] module = { "mod_prj1" };
@@ -3605,7 +3610,7 @@ namespace VelmeVo
                 dr["PROJ_CODE"] = AvGetField(oOBI, "proj_code");
                 dr["PG_CODE"] = AvGetField(oOBI, "proj_code");
                 dr["PROJ_DESC"] = ZendatixUtil.Formulieren.EscapeQuotes(AvGetField(oOBI, "proj_desc").ToString());
-                dr["INP_USR"] = ZendatixUtil.Formulieren.EscapeQuotes(AvGetField(oOBI, "proj_desc").ToString());
+                dr["INP_USR"] = ZendatixUtil.Formulieren.EscapeQuotes(AvGetField(oOBI, "inp_usr").ToString());
                 dr["EXT_DESC"] = ZendatixUtil.Formulieren.EscapeQuotes(AvGetField(oOBI, "ext_desc").ToString());
                 dr["PROJ_TYPE"] = AvGetField(oOBI, "proj_type");
                 dr["PRO_STAT"] = AvGetField(oOBI, "pro_stat");
@@ -3776,7 +3781,7 @@ namespace VelmeVo
                         ex.Message);
                 }
                 dr["CNG_DATE"] = DateTime.Today;
-                try { Convert.ToDateTime(AvGetField(oOBI, "cng_date")); }
+                try { dr["CNG_DATE"] = Convert.ToDateTime(AvGetField(oOBI, "cng_date")); }
                 catch { }
                 if (ZendatixUtil.Program.ZendatixMedewerker)
                 {
@@ -3799,6 +3804,7 @@ namespace VelmeVo
                 }
                 catch (Exception ex)
                 {
+                    EersteRowBeschikbaar = false;
                     string Foutmelding2 = "In VelmeVoClasses is in module AVKopieerProjects bij move_next de volgende fout opgetreden:\r\n"
                         + ex.Message + "\r\n\r\nStacktrace:\r\n" + Environment.StackTrace.ToString();
                     ZendatixUtil.EMail.MailToZendatixSync("AVKopieerProjects in " + Program.AVAdministratie + " foutmelding bij " + Program.AVGebruiker,
@@ -4036,7 +4042,7 @@ namespace VelmeVo
             New1 = new DataColumn("BEG_DATE", typeof(DateTime));
             dt.Columns.Add(New1);
             Object[] oArgsSetFilter = new Object[1];
-            oArgsSetFilter[0] = "PROJ_CODE like '" + ProjCode + "'*";
+            oArgsSetFilter[0] = "PROJ_CODE like '" + ProjCode + "*'";
             try
             {
                 oOBI.GetType().InvokeMember("set_filter", BindingFlags.InvokeMethod, null, oOBI, oArgsSetFilter);

@@ -137,6 +137,7 @@ namespace VelmeVo
                 if (!Convert.ToBoolean(Admin))
                 {
                     ZendatixMessageBoxNew.Show("Openen administratie niet gelukt\r\n", "", MessageBoxButtons.OK, MessageBoxIcon.None);
+                    Program.oAV.AvLogout(Program.AV);
                     return;
                 }
             }
@@ -300,13 +301,13 @@ namespace VelmeVo
                 Program.oAV.AvAddTableData(dtResult1, Program.AV, Admin, "EML", false);
             }
 
-            // For example, the row for debtor D100 with type 2 gets the string SUB_NR = 'D100' and
+            // For example, the row for debtor D100 with type 2 gets the string SUB_NR = [D100] and
             // MAIL_TYPE = 2. The "Sub_Nr" and "Mail_Type" lookups work because a DataTable
             // resolves column names without regard to case when there is no exact match.
             dtResult1.Columns.Add("LocateString", typeof(string));
             for (int iRij = 0; iRij < dtResult1.Rows.Count; iRij++)
             {
-                dtResult1.Rows[iRij]["LocateString"] = "SUB_NR = '" + dtResult1.Rows[iRij]["Sub_Nr"].ToString().Trim() + "' and MAIL_TYPE = " + dtResult1.Rows[iRij]["Mail_Type"].ToString();
+                dtResult1.Rows[iRij]["LocateString"] = "SUB_NR = [" + dtResult1.Rows[iRij]["Sub_Nr"].ToString().Trim() + "] and MAIL_TYPE = " + dtResult1.Rows[iRij]["Mail_Type"].ToString();
 
             }
 

@@ -39,9 +39,19 @@ namespace VelmeVo
 
             Program.AV = Program.oAV.AvOpen(Program.ZendatixWachtWoord, false);
 
-            DataTable Administraties = Program.oAV.AdministratieLijst(Program.AV);
-
-            Program.oAV.AvLogout(Program.AV);
+            DataTable Administraties = null;
+            try
+            {
+                Administraties = Program.oAV.AdministratieLijst(Program.AV);
+            }
+            catch (Exception ex)
+            {
+                ZendatixMessageBoxNew.Show(ex.Message);
+            }
+            finally
+            {
+                Program.oAV.AvLogout(Program.AV);
+            }
 
             // Each row gives the column name, header text and width; ADM_CODE becomes the selected
             // value that the fetch handler passes to AvAdmin.

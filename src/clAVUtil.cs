@@ -296,19 +296,18 @@ namespace VelmeVo
                             }
                             catch { }
                             Program.Admin = Program.oAV.AvAdmin(Program.AV, Program.AVAdministratie);
+                            if (Program.Admin.GetType().Name == "__ComObject")
+                            {
+                                ZendatixMessageBoxNew.Show("Admin object is al een ComObject, vroegtijdig true terug gegeven", "", MessageBoxButtons.OK, MessageBoxIcon.None, true, "", "n/a");
+                                // Admin is net geopend, klaar hier.
+                                return true;
+                            }
                         }
                     }
                     catch
                     {
                         ZendatixMessageBoxNew.Show("Program.oAV.AvAdmin(Program.AV, Program.AVAdministratie); niet gelukt", "", MessageBoxButtons.OK, MessageBoxIcon.None, true, "", "n/a");
 
-                    }
-
-                    if (Program.Admin.GetType().Name == "__ComObject")
-                    {
-                        ZendatixMessageBoxNew.Show("Admin object is al een ComObject, vroegtijdig true terug gegeven", "", MessageBoxButtons.OK, MessageBoxIcon.None, true, "", "n/a");
-                        // Admin is al gevuld, klaar hier.
-                        return true;
                     }
                 }
                 else
@@ -349,7 +348,10 @@ namespace VelmeVo
 
             // Try 3: AvAdmin           
             Program.Admin = Program.oAV.AvAdmin(Program.AV, Program.AVAdministratie);
-
+            if (Program.Admin.GetType().Name != "__ComObject")
+            {
+                Program.oAV.AvLogout(Program.AV);
+            }
             return (Program.Admin.GetType().Name == "__ComObject");
         }
     }

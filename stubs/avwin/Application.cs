@@ -4,7 +4,8 @@
  * as a DataSet XML file <code>.xml (one table per business-object code, with its columns and key)
  * in the folder that the environment variable AVWIN_DATA names, so that AccountView.cs, clAVUtil and
  * clFacturen run against real data. Only the members that those callers invoke by reflection are
- * here, under the names (and case) they use. The licence manager refuses every module.
+ * here, under the names (and case) they use. After logout no business object can be opened. The
+ * licence manager refuses every module.
  */
 using System;
 using System.Data;
@@ -17,7 +18,7 @@ namespace avwin
     [ProgId("avwin.Application")]
     public class Application
     {
-        private bool ingelogd;
+        internal bool ingelogd;
 
         public string msg_last { get; internal set; } = "";
         public string ver_nr { get { return "0900"; } }
@@ -118,6 +119,11 @@ namespace avwin
 
         public object create_object(string code)
         {
+            if (!app.ingelogd)
+            {
+                app.msg_last = "Business object " + code + " niet geopend: niet ingelogd";
+                throw new InvalidOperationException(app.msg_last);
+            }
             DataTable tabel = Gegevens.Tables[code];
             if (tabel == null)
             {

@@ -203,6 +203,7 @@ namespace VelmeVo.Tests
                 new object[] { datum, "Afschrijving", "4000", 100m }, new object[] { datum, "Afschrijving", "0200", -99.99m });
             Assert.Equal("0", oAV.AvBoekMemoriaal(admin, 9, "MEM", "Correctie", 3, datum, scheef, 3, av));
             Assert.Empty(Hulp.Lees("DJ2").Rows);
+            Assert.Empty(oAV.AvKopieerDagboekBladzijden(admin, "100", av, "MEM").Rows);
 
             scheef.Rows[1]["amount"] = -100m;
             Assert.Equal("1", oAV.AvBoekMemoriaal(admin, 9, "MEM", "Correctie", 3, datum, scheef, 3, av));
@@ -211,7 +212,8 @@ namespace VelmeVo.Tests
             Assert.Equal(new object[] { 1 }, Hulp.Lees("DJ2").Rows.Cast<DataRow>().Select(r => r["PAGE_NRV"]));
             Assert.Equal(2, Hulp.Lees("dj_line").Rows.Count);
 
-            DataTable kas = Maak("Datum:d,ledgercode,SubNummer,DocNummer,OmschrijvingAV,BTWCode,BTWBedrag,Bedrag:m,AVGeboekt:b",
+            string mutaties = "Datum:d,ledgercode,SubNummer,DocNummer,OmschrijvingAV,BTWCode,BTWBedrag,Bedrag:m,AVGeboekt:b";
+            DataTable kas = Maak(mutaties,
                 new object[] { datum, "8000", "", "", "Verkoop contant", "", "", 50m, false },
                 new object[] { datum, "", "", "", "Zonder rekening", "", "", 5m, false });
             Assert.Equal("1", oAV.AvBoekKas(admin, av, "KAS", ref kas, "Kas maart"));
@@ -219,6 +221,16 @@ namespace VelmeVo.Tests
             DataRow pagina = Hulp.Lees("DJ2").Select("DJ_CODE = 'KAS'").Single();
             Assert.Equal(3, pagina["PERIOD"]);
             Assert.Equal(50m, pagina.GetChildRows("dj_line").Single()["AMOUNT"]);
+            Assert.Equal(new object[] { "KAS" }, oAV.AvKopieerDagboekBladzijden(admin, "100", av, "KAS").Rows.Cast<DataRow>().Select(r => r["dj_code"]));
+
+            kas.Rows[0]["SubNummer"] = "D999";
+            Assert.Equal("0", oAV.AvBoekKas(admin, av, "KAS", ref kas, "Kas april"));
+            Assert.Equal(false, kas.Rows[0]["AVGeboekt"]);
+            DataTable bank = Maak(mutaties,
+                new object[] { datum, "1300", "D100", "F1", "Betaling Jansen", "", "", -100m, false },
+                new object[] { datum.AddDays(1), "1300", "D999", "F9", "Betaling onbekend", "", "", -20m, false });
+            Assert.Equal("0", oAV.AvBoekBank(admin, av, "BNK", ref bank, Maak("ledgercode,LedgerType", new object[] { "1300", "2" })));
+            Assert.Equal(new object[] { true, false }, bank.Rows.Cast<DataRow>().Select(r => r["AVGeboekt"]));
         }
 
         [Fact]

@@ -56,6 +56,7 @@ namespace VelmeVo.Tests
             dj2.PrimaryKey = new[] { dj2.Columns["DJ_CODE"], dj2.Columns["PAGE_NRV"] };
             DataTable djl = Tabel(ds, "dj_line", "DJ_CODE", "PAGE_NRV:i", "TRN_DATE:d", "TRN_DESC", "ACCT_NR", "SUB_NR", "INV_NR", "AMOUNT:m");
             ds.Relations.Add("dj_line", new[] { dj2.Columns["DJ_CODE"], dj2.Columns["PAGE_NRV"] }, new[] { djl.Columns["DJ_CODE"], djl.Columns["PAGE_NRV"] });
+            djl.Constraints.Add(new ForeignKeyConstraint(ar1.Columns["SUB_NR"], djl.Columns["SUB_NR"]));   // an unknown debtor is refused
             Tabel(ds, "GJ1", "PROJ_CODE", "DJ_CODE", "INV_NR", "TRN_DATE:d").Rows.Add("P1", "VK", "F1", new DateTime(2026, 3, 1));
             DataTable cm1 = Tabel(ds, "CM1", "SUB_NR");
             cm1.Rows.Add("K01");
