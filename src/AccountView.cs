@@ -419,7 +419,7 @@ namespace VelmeVo
                     {
                         string foutmelding = AVMsg_Last();
                         DebugMessages.Add(foutmelding);
-                        if (ShowMessageBoxes) {   ZendatixUtil.ZendatixMessageBoxNew.Show(foutmelding.ToString()); }
+                        if (ShowMessageBoxes) {   ZendatixUtil.ZendatixMessageBoxNew.Show(foutmelding); }
                     }
                     catch (Exception ex)
                     {
@@ -516,7 +516,7 @@ namespace VelmeVo
                     DebugMessages.Add(foutmelding);
                     if (ShowMessageBoxes || Program.ShowDebugMessages)
                     {
-                        ZendatixUtil.ZendatixMessageBoxNew.Show("Bij boeken geeft AccountView de volgende foutmelding: \r\n" + foutmelding.ToString());
+                        ZendatixUtil.ZendatixMessageBoxNew.Show("Bij boeken geeft AccountView de volgende foutmelding: \r\n" + foutmelding);
                     }
                 }
                 catch (Exception ex)
@@ -643,7 +643,7 @@ namespace VelmeVo
             else
             {
                 InvokeMethod(oDj, "cancel_update");
-                string Melding = (string)AVMsg_Last();
+                string Melding = AVMsg_Last();
                 if (ShowMessageBoxes) {
                     ZendatixUtil.ZendatixMessageBoxNew.Show(Melding);
                 }
@@ -1885,7 +1885,7 @@ namespace VelmeVo
                         string BestaandeGegevens = "Bestaande gegevens in AccountView: ";
                         for (int j = 0; j < NweData.Columns.Count; j++)
                         {
-                            string sFieldName = NweData.Columns[j].ColumnName.ToString();
+                            string sFieldName = NweData.Columns[j].ColumnName;
                             string sExistingValue = AvGetField(oOBI, sFieldName).ToString();
                             string sCombinedExistingValue = "";
                             if (sExistingValue != "")
@@ -2318,7 +2318,7 @@ namespace VelmeVo
                 DataColumn customerName = new DataColumn(Veldnamen[i, 0]);
                 customerName.DataType = System.Type.GetType(sDatatype);
                 dt.Columns.Add(customerName);
-                if (Veldnamen[i, 0].ToString().ToLower() == "adm_code") { AdmCodeAanwezig = true; }
+                if (Veldnamen[i, 0].ToLower() == "adm_code") { AdmCodeAanwezig = true; }
             }
             if (!AdmCodeAanwezig)
             {
@@ -2358,15 +2358,15 @@ namespace VelmeVo
                 {
                     try
                     {
-                        if (Veldnamen[i, 0].ToString().ToLower() != "adm_code")
+                        if (Veldnamen[i, 0].ToLower() != "adm_code")
                         {
-                            if (Veldnamen[i, 1].ToString() == "System.Double")
+                            if (Veldnamen[i, 1] == "System.Double")
                             {
-                                dr[Veldnamen[i, 0].ToString()] = Convert.ToDouble(AvGetField(oObj, Veldnamen[i, 0]));
+                                dr[Veldnamen[i, 0]] = Convert.ToDouble(AvGetField(oObj, Veldnamen[i, 0]));
                             }
                             else
                             {
-                                dr[Veldnamen[i, 0].ToString()] = AvGetField(oObj, Veldnamen[i, 0].ToString());
+                                dr[Veldnamen[i, 0]] = AvGetField(oObj, Veldnamen[i, 0]);
                             }
                         }
                     }
@@ -3627,7 +3627,7 @@ namespace VelmeVo
                 }
                 else
                 {
-                    dr["BEG_DATE"] = Convert.ToDateTime(new DateTime(2013,1,1));
+                    dr["BEG_DATE"] = new DateTime(2013,1,1);
                 }
                 TestDat = AvGetField(oOBI, "end_date");
                 if (TestDat.ToString() != "")
@@ -3727,7 +3727,7 @@ namespace VelmeVo
                 string foutmelding = AVMsg_Last();
                 string Foutmelding2 = "In VelmeVoClasses is in module AVKopieerProjects is bij move_first de volgende fout opgetreden:\r\n"
                         + ex.Message + "\r\n\r\nLaatste foutmelding AccountView:\r\n" + foutmelding
-                        + "\r\n\r\nStacktrace:\r\n" + Environment.StackTrace.ToString();
+                        + "\r\n\r\nStacktrace:\r\n" + Environment.StackTrace;
                 ZendatixUtil.EMail.MailToZendatixSync("AVKopieerProjects in " + Program.AVAdministratie + " foutmelding bij " + Program.AVGebruiker,
                     Foutmelding2);
                 ZendatixUtil.ZendatixMessageBoxNew.Show("Het gaat mis bij het zoeken naar het eerste project, waarschuw Zendatix Consultancy\r\n\r\n" +
@@ -3806,7 +3806,7 @@ namespace VelmeVo
                 {
                     EersteRowBeschikbaar = false;
                     string Foutmelding2 = "In VelmeVoClasses is in module AVKopieerProjects bij move_next de volgende fout opgetreden:\r\n"
-                        + ex.Message + "\r\n\r\nStacktrace:\r\n" + Environment.StackTrace.ToString();
+                        + ex.Message + "\r\n\r\nStacktrace:\r\n" + Environment.StackTrace;
                     ZendatixUtil.EMail.MailToZendatixSync("AVKopieerProjects in " + Program.AVAdministratie + " foutmelding bij " + Program.AVGebruiker,
                     Foutmelding2);
                 }

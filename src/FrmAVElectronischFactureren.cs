@@ -37,7 +37,7 @@ namespace VelmeVo
         /// </summary>
         private void FrmAVElectronischFactureren_Load(object sender, EventArgs e)
         {
-            (dgvSelect as DataGridView).ReadOnly = false;
+            dgvSelect.ReadOnly = false;
         }
         protected override void ZetRegelOpBewaren(int RegelnummerTeBewaren)
         {
@@ -45,48 +45,48 @@ namespace VelmeVo
         }
         protected override void dgvSelect_CellLeave(object sender, DataGridViewCellEventArgs e)
         {
-            string sKolom = (dgvSelect as DataGridView).Columns[e.ColumnIndex].Name.ToString();
+            string sKolom = dgvSelect.Columns[e.ColumnIndex].Name;
 
             if (sKolom == "Mail_Bus")
             {
-                string sMail = (dgvSelect as DataGridView).Rows[e.RowIndex].Cells["Mail_Bus"].EditedFormattedValue.ToString().Trim();
+                string sMail = dgvSelect.Rows[e.RowIndex].Cells["Mail_Bus"].EditedFormattedValue.ToString().Trim();
                 // A business address is taken over only if it is longer than two characters and
                 // contains an '@'.
                 if (sMail.Length> 2  && sMail.IndexOf('@') > -1)
                 {
-                    (dgvSelect as DataGridView).Rows[e.RowIndex].Cells["Mail_Bus"].Value = sMail;
+                    dgvSelect.Rows[e.RowIndex].Cells["Mail_Bus"].Value = sMail;
                     // DBNull.Value.ToString() gives "", so a debtor that had no stored mail row of
                     // this type also counts as empty here.
-                    if ((dgvSelect as DataGridView).Rows[e.RowIndex].Cells["EmailFactuur"].Value.ToString() == "")
+                    if (dgvSelect.Rows[e.RowIndex].Cells["EmailFactuur"].Value.ToString() == "")
                     {
-                        (dgvSelect as DataGridView).Rows[e.RowIndex].Cells["EmailFactuur"].Value = sMail;
+                        dgvSelect.Rows[e.RowIndex].Cells["EmailFactuur"].Value = sMail;
                         ZetRegelOpBewaren(e.RowIndex);
                     }
-                    if ((dgvSelect as DataGridView).Rows[e.RowIndex].Cells["EmailAanmaning"].Value.ToString() == "")
+                    if (dgvSelect.Rows[e.RowIndex].Cells["EmailAanmaning"].Value.ToString() == "")
                     {
-                        (dgvSelect as DataGridView).Rows[e.RowIndex].Cells["EmailAanmaning"].Value = sMail;
+                        dgvSelect.Rows[e.RowIndex].Cells["EmailAanmaning"].Value = sMail;
                         ZetRegelOpBewaren(e.RowIndex);
                     }
                 }
             }
             // This only runs when the invoice address really changed. The row is always marked,
             // but the reminder address is filled only when it was still empty.
-            if (sKolom == "EmailFactuur" && (dgvSelect as DataGridView).Rows[e.RowIndex].Cells["EmailFactuur"].EditedFormattedValue.ToString().Trim() != (dgvSelect as DataGridView).Rows[e.RowIndex].Cells["EmailFactuur"].Value.ToString().Trim())
+            if (sKolom == "EmailFactuur" && dgvSelect.Rows[e.RowIndex].Cells["EmailFactuur"].EditedFormattedValue.ToString().Trim() != dgvSelect.Rows[e.RowIndex].Cells["EmailFactuur"].Value.ToString().Trim())
             {
-                string sEmailFactuur = (dgvSelect as DataGridView).Rows[e.RowIndex].Cells["EmailFactuur"].EditedFormattedValue.ToString().Trim();
-                string sEmailAanmaning = (dgvSelect as DataGridView).Rows[e.RowIndex].Cells["EmailAanmaning"].Value.ToString();
+                string sEmailFactuur = dgvSelect.Rows[e.RowIndex].Cells["EmailFactuur"].EditedFormattedValue.ToString().Trim();
+                string sEmailAanmaning = dgvSelect.Rows[e.RowIndex].Cells["EmailAanmaning"].Value.ToString();
                 ZetRegelOpBewaren(e.RowIndex);
                 if (sEmailAanmaning == "" && sEmailFactuur.Length > 2 )
                 {
-                    (dgvSelect as DataGridView).Rows[e.RowIndex].Cells["EmailFactuur"].Value = sEmailFactuur;
-                    (dgvSelect as DataGridView).Rows[e.RowIndex].Cells["EmailAanmaning"].Value = sEmailFactuur;
+                    dgvSelect.Rows[e.RowIndex].Cells["EmailFactuur"].Value = sEmailFactuur;
+                    dgvSelect.Rows[e.RowIndex].Cells["EmailAanmaning"].Value = sEmailFactuur;
                 }
 
             }
         }
         protected override void dgvSelect_CellClick(object sender, DataGridViewCellEventArgs e)
         {
-            string sKolom = (dgvSelect as DataGridView).Columns[e.ColumnIndex].Name.ToString();
+            string sKolom = dgvSelect.Columns[e.ColumnIndex].Name;
 
             // Ticking any of the three checkbox columns is enough to mark the row as changed.
             if (sKolom == "EL_SI" || sKolom == "EL_RE" || sKolom == "INV_ANNEX") // EL_SI = electronisch verzonden facturen, EL_RE = aanmaningen, Inv_Annex = bijlagen in een bestand hoeven niet
@@ -154,7 +154,7 @@ namespace VelmeVo
             dtResult1.Columns.Add(new DataColumn("EmailAanmaning", typeof(string))); // namen dwingend NIET wijzigen, deze worden 1 op 1 geimporteerd en bewaard, zie EL_SI, EL_RE, inv_annex
             Program.oAV.AvLogout(Program.AV); // en weer uitloggen, scheelt bij herhaalde opvraag
 
-            (dgvSelect as DataGridView).Columns.Clear();
+            dgvSelect.Columns.Clear();
             // The grid columns are cleared before this check, so with zero debtors the old layout
             // is already gone when the message appears.
             if (dtResult1.Rows.Count == 0)
@@ -220,7 +220,7 @@ namespace VelmeVo
 
             dgvSelect.pubSQLDGV = "Debiteuren uit AccountView";
 
-            (dgvSelect as DataGridView).DataSource = dtResult1;
+            dgvSelect.DataSource = dtResult1;
             // Column data names match the DataTable columns one to one. Only the Bewaren column
             // gets the grid name cbBewaren, and the other handlers look it up by that name.
             dgvSelect.pubColumnsReadOnly = false; // als hier al false staat, kun je de combiboxes ook laten veranderen, meestal goed, is handreiking
@@ -245,12 +245,12 @@ namespace VelmeVo
         {
             // Every row gets all three options and is marked for saving, so the next save writes
             // the whole grid.
-            for (int iRij = 0; iRij < (dgvSelect as DataGridView).Rows.Count; iRij++)
+            for (int iRij = 0; iRij < dgvSelect.Rows.Count; iRij++)
             {
-                (dgvSelect as DataGridView).Rows[iRij].Cells["EL_SI"].Value = true;
-                (dgvSelect as DataGridView).Rows[iRij].Cells["EL_RE"].Value = true;
-                (dgvSelect as DataGridView).Rows[iRij].Cells["INV_ANNEX"].Value = true;
-                (dgvSelect as DataGridView).Rows[iRij].Cells["cbBewaren"].Value = true;
+                dgvSelect.Rows[iRij].Cells["EL_SI"].Value = true;
+                dgvSelect.Rows[iRij].Cells["EL_RE"].Value = true;
+                dgvSelect.Rows[iRij].Cells["INV_ANNEX"].Value = true;
+                dgvSelect.Rows[iRij].Cells["cbBewaren"].Value = true;
             }
             await VulKleurtjes();
         }
@@ -272,28 +272,28 @@ namespace VelmeVo
             dtResult1.Columns.Add(new DataColumn("TO_EMAIL", typeof(string)));
             dtResult1.Columns.Add(new DataColumn("SUB_NR", typeof(string)));
             dtResult1.Columns.Add(new DataColumn("MAIL_TYPE", typeof(int)));
-            for (int iRegel = 0; iRegel < (dgvSelect as DataGridView).Rows.Count; iRegel++)
+            for (int iRegel = 0; iRegel < dgvSelect.Rows.Count; iRegel++)
             {
                 // Unmarked rows are skipped completely, and their flags and addresses are not
                 // written.
-                if (Convert.ToBoolean((dgvSelect as DataGridView).Rows[iRegel].Cells["cbBewaren"].Value))
+                if (Convert.ToBoolean(dgvSelect.Rows[iRegel].Cells["cbBewaren"].Value))
                 {
                     // The debtor's flags and business address are written per row first. The
                     // separate invoice and reminder addresses follow in the mail table.
                     Program.oAV.AVDebiteurElectronischFactureren(Admin
-                                                                  , (dgvSelect as DataGridView).Rows[iRegel].Cells["Sub_Nr"].Value.ToString()
-                                                                  , Convert.ToBoolean((dgvSelect as DataGridView).Rows[iRegel].Cells["EL_SI"].Value) // verkoopfacturen per mail verzenden
-                                                                  , Convert.ToBoolean((dgvSelect as DataGridView).Rows[iRegel].Cells["EL_RE"].Value) // aanmaningen ook per mail
-                                                                  , (dgvSelect as DataGridView).Rows[iRegel].Cells["Mail_Bus"].Value.ToString()
-                                                                  , Convert.ToBoolean((dgvSelect as DataGridView).Rows[iRegel].Cells["INV_ANNEX"].Value));
-                    string m1Email = (dgvSelect as DataGridView).Rows[iRegel].Cells["EmailFactuur"].Value.ToString();
+                                                                  , dgvSelect.Rows[iRegel].Cells["Sub_Nr"].Value.ToString()
+                                                                  , Convert.ToBoolean(dgvSelect.Rows[iRegel].Cells["EL_SI"].Value) // verkoopfacturen per mail verzenden
+                                                                  , Convert.ToBoolean(dgvSelect.Rows[iRegel].Cells["EL_RE"].Value) // aanmaningen ook per mail
+                                                                  , dgvSelect.Rows[iRegel].Cells["Mail_Bus"].Value.ToString()
+                                                                  , Convert.ToBoolean(dgvSelect.Rows[iRegel].Cells["INV_ANNEX"].Value));
+                    string m1Email = dgvSelect.Rows[iRegel].Cells["EmailFactuur"].Value.ToString();
                     // An empty address adds no row, so clearing a field in the grid does not
                     // remove a mail row that is already stored.
                     if (m1Email != "")
-                        dtResult1.Rows.Add(new object [] { m1Email,(dgvSelect as DataGridView).Rows[iRegel].Cells["Sub_Nr"].Value.ToString(),2});// email verkoopfacturen
-                    string m2Email = (dgvSelect as DataGridView).Rows[iRegel].Cells["EmailAanmaning"].Value.ToString();
+                        dtResult1.Rows.Add(new object [] { m1Email,dgvSelect.Rows[iRegel].Cells["Sub_Nr"].Value.ToString(),2});// email verkoopfacturen
+                    string m2Email = dgvSelect.Rows[iRegel].Cells["EmailAanmaning"].Value.ToString();
                     if (m2Email != "")
-                        dtResult1.Rows.Add(new object[] { m2Email,(dgvSelect as DataGridView).Rows[iRegel].Cells["Sub_Nr"].Value.ToString(),3});// email aanmaningen
+                        dtResult1.Rows.Add(new object[] { m2Email,dgvSelect.Rows[iRegel].Cells["Sub_Nr"].Value.ToString(),3});// email aanmaningen
                 }
             }
             if (dtResult1.Rows.Count > 0)
