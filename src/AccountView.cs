@@ -138,7 +138,6 @@ namespace VelmeVo
             AdministratieLijst.Columns.Add(Adm_Desc);
             DataColumn Adm_Dir = new DataColumn("ADM_DIR", typeof(string));
             AdministratieLijst.Columns.Add(Adm_Dir);
-            Object[] AdmLocate = new Object[1];
             bool Located = (bool)oADM.GetType().InvokeMember("move_first", BindingFlags.InvokeMethod,null, oADM, null);
             do
             {
@@ -1229,7 +1228,6 @@ namespace VelmeVo
                 {"CNG_USR","System.String"},
                 {"INP_DATE","System.DateTime"}
             };
-            string apca = AVVersieNummer();
             if (AVVersieNummer() == "0904")
             {
                 string[] module = { "mod_spcm", "mod_crm" };
@@ -1677,7 +1675,6 @@ namespace VelmeVo
             DataTable dtPRNEW = AvKopieerProjects7(Admin, AV);
             Object oCC7 = AvBusObject(Admin, "PJ1");
             Object[] ArrayLocateSearchArguments = new Object[1];
-            string filter = "'" + FilterExpressie + "*'";
             Regex rx = new Regex(FilterExpressie);
             for (int i = 0; i < dtPRNEW.Rows.Count; i++)
             {
@@ -2229,10 +2226,6 @@ namespace VelmeVo
         }
         public DataTable AvKopieerLeadGL(Object Admin, string Adm_Code, Object AV)
         {
-            string[,] FieldNames ={
-                {"ACCT_NR","System.String"},
-                {"LEAD_CODE","System.String"}
-            };
             DataTable dt = new DataTable();
             dt.Columns.Add("ACCT_NR", typeof(string));
             dt.Columns.Add("LEAD_CODE", typeof(string));
@@ -2370,10 +2363,7 @@ namespace VelmeVo
                             }
                         }
                     }
-                    catch (Exception ex)
-                    {
-                        string foutmelding = ex.Message;
-                    }
+                    catch { }
                 }
                 dt.Rows.Add(dr);
                 EersteRowBeschikbaar = (bool)oObj.GetType().InvokeMember("move_next", BindingFlags.InvokeMethod,
@@ -2421,10 +2411,7 @@ namespace VelmeVo
                     {
                         dr[LijstVelden[i].ToString()] = AvGetField(oOBI, LijstVelden[i].ToString());
                     }
-                    catch (Exception ex)
-                    {
-                        string foutmelding = ex.Message;
-                    }
+                    catch { }
                 }
                 dt.Rows.Add(dr);
                 EersteRowBeschikbaar = (bool)oOBI.GetType().InvokeMember("move_next", BindingFlags.InvokeMethod,
@@ -2476,10 +2463,7 @@ namespace VelmeVo
                     {
                         dr[LijstVelden[i].ToString()] = AvGetField(oOBI, LijstVelden[i].ToString());
                     }
-                    catch (Exception ex)
-                    {
-                        string foutmelding = ex.Message;
-                    }
+                    catch { }
                 }
                 dt.Rows.Add(dr);
                 EersteRowBeschikbaar = (bool)oOBI.GetType().InvokeMember("move_next", BindingFlags.InvokeMethod,
@@ -2545,10 +2529,7 @@ namespace VelmeVo
                     {
                         dr[LijstVelden[i].ToString()] = AvGetField(OUrt, LijstVelden[i].ToString());
                     }
-                    catch (Exception ex)
-                    {
-                        string foutmelding = ex.Message;
-                    }
+                    catch { }
                 }
                 dt.Rows.Add(dr);
                 EersteRowBeschikbaar = (bool)OUrt.GetType().InvokeMember("move_next", BindingFlags.InvokeMethod,
@@ -2607,10 +2588,7 @@ namespace VelmeVo
                     {
                         dr[LijstVelden[i].ToString()] = AvGetField(oBTW, LijstVelden[i].ToString());
                     }
-                    catch (Exception ex)
-                    {
-                        string foutmelding = ex.Message;
-                    }
+                    catch { }
                 }
                 dt.Rows.Add(dr);
                 EersteRowBeschikbaar = (bool)oBTW.GetType().InvokeMember("move_next", BindingFlags.InvokeMethod,
@@ -2940,8 +2918,7 @@ namespace VelmeVo
             dtOrder.Columns.Add("Comment2", typeof(string));
             dtOrder.Columns.Add("Comment3", typeof(string));
             dtOrder.Columns.Add("Ord_keep", typeof(Boolean));
-            Boolean FirstRowAvailable = true;
-            FirstRowAvailable = (bool)oSO.GetType().InvokeMember("move_first", BindingFlags.InvokeMethod, null, oSO, null);
+            Boolean FirstRowAvailable = (bool)oSO.GetType().InvokeMember("move_first", BindingFlags.InvokeMethod, null, oSO, null);
             do
             {
                 if (AvGetField(oSO, "ord_date").ToString() != "")
@@ -3078,7 +3055,7 @@ namespace VelmeVo
                 return dtSOI; 
             }
 
-            Object oSO = new Object();
+            Object oSO;
             if (intAVVersieNummer < 8)
             {
                 oSO = AvBusObject(Admin, "SO1");            
@@ -3469,7 +3446,6 @@ namespace VelmeVo
             dt.Columns.Add(NewDTColumn);
             NewDTColumn = new DataColumn("End_Date", typeof(DateTime));
             dt.Columns.Add(NewDTColumn);
-            Object[] ArrayLocateSearchArguments1 = new Object[1];
 
             Boolean EersteRowBeschikbaar = (bool)OBI.GetType().InvokeMember("move_first", BindingFlags.InvokeMethod, null, OBI, null);
 
@@ -3490,8 +3466,7 @@ namespace VelmeVo
                 dr["act_proc"] = AvGetField(OBI, "act_proc");
                 dr["pct_fin"] = AvGetField(OBI, "pct_fin");
                 dr["emp_nr"] = AvGetField(OBI, "emp_nr");
-                Object TestDat = new Object();
-                TestDat = AvGetField(OBI, "beg_date");
+                Object TestDat = AvGetField(OBI, "beg_date");
                 if (TestDat.ToString() != "")
                 {
                     dr["beg_date"] = Convert.ToDateTime(TestDat);
@@ -3588,7 +3563,6 @@ namespace VelmeVo
             dt.Columns.Add(new DataColumn("PROJ_TYPE", typeof(string)));
             dt.Columns.Add(new DataColumn("PRO_STAT", typeof(int)));
             dt.Columns.Add(new DataColumn("SUB_NR", typeof(string)));
-            Object[] ArrayLocateSearchArguments1 = new Object[1];
             Boolean EersteRowBeschikbaar = false;
             try
             {
@@ -3619,8 +3593,7 @@ namespace VelmeVo
                 dr["BUD_COST"] = AvGetField(oOBI, "act_cost");
                 dr["BUD_PROC"] = AvGetField(oOBI, "act_proc");
                 dr["EMP_NR"] = AvGetField(oOBI, "emp_nr");
-                Object TestDat = new Object();
-                TestDat = AvGetField(oOBI, "beg_date");
+                Object TestDat = AvGetField(oOBI, "beg_date");
                 if (TestDat.ToString() != "")
                 {
                     dr["BEG_DATE"] = Convert.ToDateTime(TestDat);
@@ -3704,7 +3677,6 @@ namespace VelmeVo
             dt.Columns.Add(new DataColumn("Beg_Date", typeof(DateTime)));
             dt.Columns.Add(new DataColumn("End_Date", typeof(DateTime)));
             dt.Columns.Add(new DataColumn("CNG_DATE", typeof(DateTime)));
-            Object[] ArrayLocateSearchArguments1 = new Object[1];
 
             Boolean EersteRowBeschikbaar = true;
             Boolean Log = true;
@@ -3863,7 +3835,6 @@ namespace VelmeVo
             dt.Columns.Add(new DataColumn("Cr_Amt", typeof(double)));
             dt.Columns.Add(new DataColumn("Item_Rec", typeof(double)));
             dt.Columns.Add(new DataColumn("Cred_Days", typeof(int)));
-            Object[] ArrayLocateSearchArguments1 = new Object[1];
             int RegelNr = 0;
             Boolean EersteRowBeschikbaar = (bool)OBI.GetType().InvokeMember("move_first", BindingFlags.InvokeMethod, null, OBI, null);
             do

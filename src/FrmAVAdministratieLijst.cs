@@ -38,7 +38,6 @@ namespace VelmeVo
 			if (e.RowIndex == -1 || e.ColumnIndex == -1) { return; }   // Headerregel overgeslagen.
 
 			string pubColumnName = this.dgvSelect.Columns[e.ColumnIndex].Name;
-			int pubRowIndex = e.RowIndex;
 
 			switch (pubColumnName)
 			{

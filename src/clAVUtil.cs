@@ -25,7 +25,6 @@ namespace VelmeVo
 				{
 					Program.AV = Program.oAV.AvOpen("Lordaro", false);
 				}
-				bool bShow = Program.oAV.ShowDebugMessages;
 				try
 				{
 					RetourTabel = Program.oAV.AdministratieLijst(Program.AV);
@@ -194,7 +193,6 @@ namespace VelmeVo
 			{
 				Tabel.Columns.Add(VeldNaam, VeldType);
 			}
-			return;
 		}
 
         public static Boolean SchrijfAudits(ref System.Data.DataTable NewAudits)

@@ -26,9 +26,7 @@ namespace VelmeVo
 			
 
 			string[,] arrcolumnNames = { { "Status", "Status", "0" }, { "Omschrijving", "Omschrijving", "250" } };
-			bool result = await ZendatixUtil.Formulieren.MaakMcbAsync(Formulier, Voorbeeld, dtMac, "mcbProjectStatus", arrcolumnNames, "Status", "Omschrijving", ttHelpTekst);
-
-			return result;
+			return await ZendatixUtil.Formulieren.MaakMcbAsync(Formulier, Voorbeeld, dtMac, "mcbProjectStatus", arrcolumnNames, "Status", "Omschrijving", ttHelpTekst);
 		}
 	}
 }
