@@ -269,7 +269,7 @@ namespace VelmeVo
 
         public static Boolean OpenAdministratie()
         {
-            // Try 1: Program.oAV testen op VelmeVo.AccountView
+            // Program.oAV testen op VelmeVo.AccountView
             try
             {
                 if (Program.oAV == null)
@@ -319,7 +319,7 @@ namespace VelmeVo
                 ZendatixMessageBoxNew.Show("OpenAdministratie, test op Program.oAV loopt verkeerd", "", MessageBoxButtons.OK, MessageBoxIcon.None, true, "", "n/a");
             }
 
-            // Try 2: Als Program.AV NULL is, openen
+            // Als Program.AV NULL is, openen
             if (Program.AV == null)
             {
                 try
@@ -344,7 +344,7 @@ namespace VelmeVo
                 return false;
             }
 
-            // Try 3: AvAdmin           
+            // AvAdmin
             Program.Admin = Program.oAV.AvAdmin(Program.AV, Program.AVAdministratie);
             if (Program.Admin.GetType().Name != "__ComObject")
             {
