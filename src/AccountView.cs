@@ -30,11 +30,11 @@ namespace VelmeVo
             {
                 return;
             }
-            PrintDocument AfdruksMijnTabel = new PrintDocument();
-            AfdruksMijnTabel.BeginPrint += new System.Drawing.Printing.PrintEventHandler(pdAVMeldingen_BeginPrint);
-            AfdruksMijnTabel.PrintPage += new System.Drawing.Printing.PrintPageEventHandler(pdAVMeldingen_PrintPage);
+            PrintDocument pdAVMeldingen = new PrintDocument();
+            pdAVMeldingen.BeginPrint += new System.Drawing.Printing.PrintEventHandler(pdAVMeldingen_BeginPrint);
+            pdAVMeldingen.PrintPage += new System.Drawing.Printing.PrintPageEventHandler(pdAVMeldingen_PrintPage);
             PrintPreviewDialog previewdlg = new PrintPreviewDialog();
-            previewdlg.Document = AfdruksMijnTabel;
+            previewdlg.Document = pdAVMeldingen;
             previewdlg.ShowDialog();
             previewdlg.Dispose();
         }
@@ -652,7 +652,7 @@ namespace VelmeVo
         public string AvBoekFactuur(Object Admin, int AvVersie, string DagboekNaam, string sub_nr, string inv_nr, string cost_code,
             string ext_desc, int periode, DateTime trans_date, string hdr_desc, DataTable invoicedetails, Object AV, int Cred_Days = 0)
         {
-            Object oSO;
+            Object oDJ;
             if (!invoicedetails.Columns.Contains("vat_amt"))
             {
                 invoicedetails.Columns.Add(new DataColumn("vat_amt", typeof(double)));
@@ -666,64 +666,64 @@ namespace VelmeVo
                     invoicedetails.Rows[i]["vat_code"] = "";
                 }
             }
-            oSO = AvBusObject(Admin, "DJ2");
+            oDJ = AvBusObject(Admin, "DJ2");
             Object[] oSetKeyArgs = new Object[3];
             oSetKeyArgs[0] = DagboekNaam.PadRight(3, ' ');
             oSetKeyArgs[1] = "dj_page.dj_code";
             oSetKeyArgs[2] = "djc_pgnr";
-            oSO.GetType().InvokeMember("Set_Key", BindingFlags.InvokeMethod, null, oSO, oSetKeyArgs);
-            oSO.GetType().InvokeMember("record_insert", BindingFlags.InvokeMethod, null, oSO, null);
-            set_field(oSO, "dj_page.period", new Object[] { periode }, AV);
-            set_field(oSO, "dj_page.trn_date", new Object[] { trans_date }, AV);
+            oDJ.GetType().InvokeMember("Set_Key", BindingFlags.InvokeMethod, null, oDJ, oSetKeyArgs);
+            oDJ.GetType().InvokeMember("record_insert", BindingFlags.InvokeMethod, null, oDJ, null);
+            set_field(oDJ, "dj_page.period", new Object[] { periode }, AV);
+            set_field(oDJ, "dj_page.trn_date", new Object[] { trans_date }, AV);
             if (Cred_Days < 0)
             {
                 Cred_Days = 0;
             }
-            set_field(oSO, "dj_page.cred_days", new Object[] { Cred_Days }, AV);
-            set_field(oSO, "dj_page.sub_nr", new Object[] { sub_nr }, AV);
-            set_field(oSO, "dj_page.cost_code", new Object[] { cost_code }, AV);
-            set_field(oSO, "dj_page.inv_nr", new Object[] { inv_nr }, AV);
-            set_field(oSO, "dj_page.hdr_desc", new Object[] { hdr_desc }, AV);
-            set_field(oSO, "dj_page.ext_desc", new Object[] { ext_desc }, AV);
+            set_field(oDJ, "dj_page.cred_days", new Object[] { Cred_Days }, AV);
+            set_field(oDJ, "dj_page.sub_nr", new Object[] { sub_nr }, AV);
+            set_field(oDJ, "dj_page.cost_code", new Object[] { cost_code }, AV);
+            set_field(oDJ, "dj_page.inv_nr", new Object[] { inv_nr }, AV);
+            set_field(oDJ, "dj_page.hdr_desc", new Object[] { hdr_desc }, AV);
+            set_field(oDJ, "dj_page.ext_desc", new Object[] { ext_desc }, AV);
             foreach (DataRow DRinvi in invoicedetails.Rows)
             {
-                oSO.GetType().InvokeMember("detail_insert", BindingFlags.InvokeMethod, null, oSO, null);
+                oDJ.GetType().InvokeMember("detail_insert", BindingFlags.InvokeMethod, null, oDJ, null);
                 try
                 {
-                    set_field(oSO, "dj_line.trn_desc", new Object[] { Convert.ToDateTime(DRinvi["del_date"]).ToShortDateString() + " " +
+                    set_field(oDJ, "dj_line.trn_desc", new Object[] { Convert.ToDateTime(DRinvi["del_date"]).ToShortDateString() + " " +
                     DRinvi["trn_desc"]?.ToString() }, AV);
                 }
                 catch
                 {
-                    set_field(oSO, "dj_line.trn_desc", new Object[] { DRinvi["trn_desc"] }, AV);
+                    set_field(oDJ, "dj_line.trn_desc", new Object[] { DRinvi["trn_desc"] }, AV);
                 }
                 decimal decAmountDebCred = decimal.Round(Convert.ToDecimal(DRinvi["amount"]), 2);
-                set_field(oSO, "dj_line.amount", new Object[] { decAmountDebCred }, AV);
+                set_field(oDJ, "dj_line.amount", new Object[] { decAmountDebCred }, AV);
                 if (DRinvi["acct_nr"].ToString() == "")
                 {
                     DRinvi["acct_nr"] = "8000";
                 }
-                set_field(oSO, "dj_line.acct_nr", new Object[] { DRinvi["acct_nr"] }, AV);
-                set_field(oSO, "dj_line.dist_code", new Object[] { "" }, AV);
+                set_field(oDJ, "dj_line.acct_nr", new Object[] { DRinvi["acct_nr"] }, AV);
+                set_field(oDJ, "dj_line.dist_code", new Object[] { "" }, AV);
                 if (DRinvi["vat_code"].ToString() != "")
                 {
-                    set_field(oSO, "dj_line.vat_code", new Object[] { DRinvi["vat_code"] }, AV);
+                    set_field(oDJ, "dj_line.vat_code", new Object[] { DRinvi["vat_code"] }, AV);
                     decimal VatAmt = decimal.Round(Convert.ToDecimal(DRinvi["vat_amt"]), 2);
-                    set_field(oSO, "dj_line.vat_amt", new Object[] { VatAmt }, AV);
+                    set_field(oDJ, "dj_line.vat_amt", new Object[] { VatAmt }, AV);
                 }
                 if (AvVersie >= 8)
                 {
                     try
                     {
-                        set_field(oSO, "dj_line.proj_code", new Object[] { "" }, AV);
-                        set_field(oSO, "dj_line.cost_code", new Object[] { DRinvi["cost_code"] }, AV);
+                        set_field(oDJ, "dj_line.proj_code", new Object[] { "" }, AV);
+                        set_field(oDJ, "dj_line.cost_code", new Object[] { DRinvi["cost_code"] }, AV);
                     }
                     catch { }
                 }
             }
-            if (InvokeMethod(oSO, "table_update"))
+            if (InvokeMethod(oDJ, "table_update"))
             {
-                return AvGetField(oSO, "dj_page.page_nrv").ToString();
+                return AvGetField(oDJ, "dj_page.page_nrv").ToString();
             }
             else
             {
@@ -754,7 +754,7 @@ namespace VelmeVo
                 "\r\nDatum   : " + trans_date.ToShortDateString() +
                 "\r\nHdr_Desc: " + hdr_desc);}
                 }
-                InvokeMethod(oSO, "cancel_update");
+                InvokeMethod(oDJ, "cancel_update");
                 return ("0");
             }
         }
@@ -809,41 +809,41 @@ namespace VelmeVo
         }
         public DataTable AvCON_PPkopieer(Object Admin)
         {
-            Object oHDR = AvBusObject(Admin, "LNCP");
-            DataTable dtFS_HDR = new DataTable();           
-            dtFS_HDR.Columns.Add("inst_code", typeof(string));
-            dtFS_HDR.Columns.Add("link_type", typeof(string));
-            dtFS_HDR.Columns.Add("pp_code", typeof(string));
-            dtFS_HDR.Columns.Add("rec_id", typeof(string));
-            dtFS_HDR.Columns.Add("sub_nr", typeof(string));
+            Object oLNCP = AvBusObject(Admin, "LNCP");
+            DataTable dtCON_PP = new DataTable();           
+            dtCON_PP.Columns.Add("inst_code", typeof(string));
+            dtCON_PP.Columns.Add("link_type", typeof(string));
+            dtCON_PP.Columns.Add("pp_code", typeof(string));
+            dtCON_PP.Columns.Add("rec_id", typeof(string));
+            dtCON_PP.Columns.Add("sub_nr", typeof(string));
             Boolean Located = false;
             try
             {
-                Located = (bool)oHDR.GetType().InvokeMember("move_first", BindingFlags.InvokeMethod, null, oHDR, null);
+                Located = (bool)oLNCP.GetType().InvokeMember("move_first", BindingFlags.InvokeMethod, null, oLNCP, null);
             }
             catch
             {
-                return dtFS_HDR;
+                return dtCON_PP;
             }
             do
             {
-                DataRow dr = dtFS_HDR.NewRow();
+                DataRow dr = dtCON_PP.NewRow();
 
-                dr["inst_code"] = AvGetField(oHDR, "INST_CODE");
-                dr["link_type"] = AvGetField(oHDR, "LINK_TYPE");
-                dr["pp_code"] = AvGetField(oHDR, "PP_CODE");
-                dr["rec_id"] = AvGetField(oHDR, "REC_ID");
-                dr["sub_nr"] = AvGetField(oHDR, "SUB_NR");
+                dr["inst_code"] = AvGetField(oLNCP, "INST_CODE");
+                dr["link_type"] = AvGetField(oLNCP, "LINK_TYPE");
+                dr["pp_code"] = AvGetField(oLNCP, "PP_CODE");
+                dr["rec_id"] = AvGetField(oLNCP, "REC_ID");
+                dr["sub_nr"] = AvGetField(oLNCP, "SUB_NR");
 
-                dtFS_HDR.Rows.Add(dr);
-                Located = (bool)oHDR.GetType().InvokeMember("move_next", BindingFlags.InvokeMethod, null, oHDR, null);
+                dtCON_PP.Rows.Add(dr);
+                Located = (bool)oLNCP.GetType().InvokeMember("move_next", BindingFlags.InvokeMethod, null, oLNCP, null);
             }
             while (Located);
-            return dtFS_HDR;
+            return dtCON_PP;
         }
         public DataTable AvKopieerVAT(Object Admin)
         {
-            Object oHDR = AvBusObject(Admin, "VA1");
+            Object oVAT = AvBusObject(Admin, "VA1");
             DataTable dtVAT = new DataTable();
             dtVAT.Columns.Add("vat_code", typeof(string));
             dtVAT.Columns.Add("vat_name", typeof(string));
@@ -853,7 +853,7 @@ namespace VelmeVo
             Boolean Located = false;
             try
             {
-                Located = (bool)oHDR.GetType().InvokeMember("move_first", BindingFlags.InvokeMethod, null, oHDR, null);
+                Located = (bool)oVAT.GetType().InvokeMember("move_first", BindingFlags.InvokeMethod, null, oVAT, null);
             }
             catch
             {
@@ -863,13 +863,13 @@ namespace VelmeVo
             {
                 DataRow dr = dtVAT.NewRow();
 
-                    dr["vat_code"] = AvGetField(oHDR, "VAT_CODE");
-                    dr["vat_name"] = AvGetField(oHDR, "VAT_NAME");
-                    dr["vat_pct"] = AvGetField(oHDR, "VAT_PCT");
-                    dr["vat_type"] = AvGetField(oHDR, "VAT_TYPE");
-                    dr["calc_type"] = AvGetField(oHDR, "CALC_TYPE");
+                    dr["vat_code"] = AvGetField(oVAT, "VAT_CODE");
+                    dr["vat_name"] = AvGetField(oVAT, "VAT_NAME");
+                    dr["vat_pct"] = AvGetField(oVAT, "VAT_PCT");
+                    dr["vat_type"] = AvGetField(oVAT, "VAT_TYPE");
+                    dr["calc_type"] = AvGetField(oVAT, "CALC_TYPE");
                 dtVAT.Rows.Add(dr);
-                Located = (bool)oHDR.GetType().InvokeMember("move_next", BindingFlags.InvokeMethod, null, oHDR, null);
+                Located = (bool)oVAT.GetType().InvokeMember("move_next", BindingFlags.InvokeMethod, null, oVAT, null);
             }
             return dtVAT;
         }
@@ -1256,15 +1256,15 @@ namespace VelmeVo
         }
         public void SetProperty(Object obj, String sProperty, Object oValue)
         {
-            Object[] oArgsMessageBox = new Object[1];
-            oArgsMessageBox[0] = oValue;
-            obj.GetType().InvokeMember(sProperty, BindingFlags.SetProperty, null, obj, oArgsMessageBox);
+            Object[] oArgs = new Object[1];
+            oArgs[0] = oValue;
+            obj.GetType().InvokeMember(sProperty, BindingFlags.SetProperty, null, obj, oArgs);
         }
         public String GetProperty(Object obj, String sProperty, Object oValue)
         {
-            Object[] oArgsMessageBox = new Object[1];
-            oArgsMessageBox[0] = oValue;
-            return (String)obj.GetType().InvokeMember(sProperty, BindingFlags.GetProperty, null, obj, oArgsMessageBox);
+            Object[] oArgs = new Object[1];
+            oArgs[0] = oValue;
+            return (String)obj.GetType().InvokeMember(sProperty, BindingFlags.GetProperty, null, obj, oArgs);
         }
         public string AvAdminNaam(Object Admin)
         {
@@ -1839,7 +1839,7 @@ namespace VelmeVo
                 DebugMessages.Add("Business object " + AVBusinessObject + " niet kunnen openen");
                 return null;
             }
-            bool NietGevonden = false;
+            bool Gevonden = false;
             for (int i = 0; i < NweData.Rows.Count; i++)
             {
                 if (LocateString == "")
@@ -1869,7 +1869,7 @@ namespace VelmeVo
                     }
                     try
                     {
-                        NietGevonden = (bool)oOBI.GetType().InvokeMember("locate", BindingFlags.InvokeMethod, null, oOBI, ArrayLocateSearchArguments);
+                        Gevonden = (bool)oOBI.GetType().InvokeMember("locate", BindingFlags.InvokeMethod, null, oOBI, ArrayLocateSearchArguments);
                     }
                     catch
                     {
@@ -1877,7 +1877,7 @@ namespace VelmeVo
                         DebugMessages.Add("Laatste melding AccountView:" + AVMsg_Last());
                         return NweData;
                     }
-                    if (NietGevonden)
+                    if (Gevonden)
                     {
                         string BestaandeGegevens = "Bestaande gegevens in AccountView: ";
                         for (int j = 0; j < NweData.Columns.Count; j++)
@@ -1908,7 +1908,7 @@ namespace VelmeVo
                 {
                     string sFieldName = NweData.Columns[j].ColumnName;
                                   
-                    if (!NietGevonden && sFieldName.ToUpper().Trim() != "LOCATESTRING")
+                    if (!Gevonden && sFieldName.ToUpper().Trim() != "LOCATESTRING")
                     {
                         string sDataType = NweData.Rows[i][sFieldName].GetType().ToString();
                         if (sDataType == "System.String")
@@ -2308,9 +2308,9 @@ namespace VelmeVo
             for (int i = 0; i <= Veldnamen.GetUpperBound(0); i++)
             {
                 string sDatatype = Veldnamen[i, 1];
-                DataColumn customerName = new DataColumn(Veldnamen[i, 0]);
-                customerName.DataType = System.Type.GetType(sDatatype);
-                dt.Columns.Add(customerName);
+                DataColumn Kolom = new DataColumn(Veldnamen[i, 0]);
+                Kolom.DataType = System.Type.GetType(sDatatype);
+                dt.Columns.Add(Kolom);
                 if (Veldnamen[i, 0].ToLower() == "adm_code") { AdmCodeAanwezig = true; }
             }
             if (!AdmCodeAanwezig)
@@ -2540,7 +2540,7 @@ namespace VelmeVo
         }
         public DataTable AvKopieerArtikelgroepen(Object Admin, string Adm_code, Object AV)
         {
-            Object oBTW = AvBusObject(Admin, "AG1");
+            Object oAG = AvBusObject(Admin, "AG1");
             DataTable dt = new DataTable();
             if (AvBevatModule(AV, "mod_si1"))
             {
@@ -2557,7 +2557,7 @@ namespace VelmeVo
             Boolean EersteRowBeschikbaar = false;
             try
             {
-                EersteRowBeschikbaar = (bool)oBTW.GetType().InvokeMember("move_first", BindingFlags.InvokeMethod, null, oBTW, null);
+                EersteRowBeschikbaar = (bool)oAG.GetType().InvokeMember("move_first", BindingFlags.InvokeMethod, null, oAG, null);
             }
             catch
             {
@@ -2586,13 +2586,13 @@ namespace VelmeVo
                 {
                     try
                     {
-                        dr[LijstVelden[i].ToString()] = AvGetField(oBTW, LijstVelden[i].ToString());
+                        dr[LijstVelden[i].ToString()] = AvGetField(oAG, LijstVelden[i].ToString());
                     }
                     catch { }
                 }
                 dt.Rows.Add(dr);
-                EersteRowBeschikbaar = (bool)oBTW.GetType().InvokeMember("move_next", BindingFlags.InvokeMethod,
-                    null, oBTW, null);
+                EersteRowBeschikbaar = (bool)oAG.GetType().InvokeMember("move_next", BindingFlags.InvokeMethod,
+                    null, oAG, null);
             }
             while (EersteRowBeschikbaar);
             return dt;
@@ -2790,9 +2790,9 @@ namespace VelmeVo
             Incasso.Columns.Add(new DataColumn("SUB_NR", typeof(string)));
             Incasso.Columns.Add(new DataColumn("INV_NR", typeof(string)));
             Incasso.Columns.Add(new DataColumn("TRN_DATE", typeof(DateTime)));
-            string Begindatum = DagboekBladzijde.ToString().PadLeft(10, ' ');
+            string Bladzijde = DagboekBladzijde.ToString().PadLeft(10, ' ');
             Object[] ArrayLocateSearchArguments = new Object[1];
-            ArrayLocateSearchArguments[0] = "PAGE_NR == [" + Begindatum + "] "
+            ArrayLocateSearchArguments[0] = "PAGE_NR == [" + Bladzijde + "] "
                 + "and dj_code = [" + DagboekCode + "]";
             bool Located = (bool)OGJ.GetType().InvokeMember("locate", BindingFlags.InvokeMethod, null, OGJ, ArrayLocateSearchArguments);
             if (Located)
@@ -2814,53 +2814,53 @@ namespace VelmeVo
         }
         public DataTable AvKopieerEmployee(Object Admin, string Adm_code, bool ExclEmployeesOut, Boolean mod_em)
         {
-            Object ob2 = AvBusObject(Admin, "EM1");
-            DataTable dtProject = new DataTable();
-            dtProject.Columns.Add("adm_code", typeof(string));
-            dtProject.Columns.Add("ad_name", typeof(string));
-            dtProject.Columns.Add("emp_nr", typeof(string));
-            dtProject.Columns.Add("fst_name", typeof(string));
-            dtProject.Columns.Add("fst_init", typeof(string));
-            dtProject.Columns.Add("address1", typeof(string));
-            dtProject.Columns.Add("city", typeof(string));
-            dtProject.Columns.Add("post_code", typeof(string));
-            dtProject.Columns.Add("comment1", typeof(string));
-            dtProject.Columns.Add("position", typeof(string));
-            dtProject.Columns.Add("Date_Birth", typeof(DateTime));
-            dtProject.Columns.Add("Date_in", typeof(DateTime));
-            dtProject.Columns.Add("Date_out", typeof(DateTime));
-            dtProject.Columns.Add("con_t_01", typeof(double));
-            dtProject.Columns.Add("con_t_02", typeof(double));
-            dtProject.Columns.Add("con_t_03", typeof(double));
-            dtProject.Columns.Add("con_t_04", typeof(double));
-            dtProject.Columns.Add("con_t_05", typeof(double));
-            dtProject.Columns.Add("con_t_06", typeof(double));
-            dtProject.Columns.Add("con_t_07", typeof(double));
-            dtProject.Columns.Add("con_time", typeof(double));
-            dtProject.Columns.Add("own_hours", typeof(string));
-            dtProject.Columns.Add("dflt_time", typeof(string));
-            dtProject.Columns.Add("tel_bus", typeof(string));
-            dtProject.Columns.Add("tel_mob", typeof(string));
-            dtProject.Columns.Add("tel_priv", typeof(string));
-            dtProject.Columns.Add("st_street", typeof(string));
-            dtProject.Columns.Add("st_nr", typeof(string));
-            dtProject.Columns.Add("st_extra", typeof(string));
-            dtProject.Columns.Add("po_code", typeof(string));
-            dtProject.Columns.Add("po_city", typeof(string));
-            dtProject.Columns.Add("po_box", typeof(string));
+            Object oEM = AvBusObject(Admin, "EM1");
+            DataTable dtMedewerkers = new DataTable();
+            dtMedewerkers.Columns.Add("adm_code", typeof(string));
+            dtMedewerkers.Columns.Add("ad_name", typeof(string));
+            dtMedewerkers.Columns.Add("emp_nr", typeof(string));
+            dtMedewerkers.Columns.Add("fst_name", typeof(string));
+            dtMedewerkers.Columns.Add("fst_init", typeof(string));
+            dtMedewerkers.Columns.Add("address1", typeof(string));
+            dtMedewerkers.Columns.Add("city", typeof(string));
+            dtMedewerkers.Columns.Add("post_code", typeof(string));
+            dtMedewerkers.Columns.Add("comment1", typeof(string));
+            dtMedewerkers.Columns.Add("position", typeof(string));
+            dtMedewerkers.Columns.Add("Date_Birth", typeof(DateTime));
+            dtMedewerkers.Columns.Add("Date_in", typeof(DateTime));
+            dtMedewerkers.Columns.Add("Date_out", typeof(DateTime));
+            dtMedewerkers.Columns.Add("con_t_01", typeof(double));
+            dtMedewerkers.Columns.Add("con_t_02", typeof(double));
+            dtMedewerkers.Columns.Add("con_t_03", typeof(double));
+            dtMedewerkers.Columns.Add("con_t_04", typeof(double));
+            dtMedewerkers.Columns.Add("con_t_05", typeof(double));
+            dtMedewerkers.Columns.Add("con_t_06", typeof(double));
+            dtMedewerkers.Columns.Add("con_t_07", typeof(double));
+            dtMedewerkers.Columns.Add("con_time", typeof(double));
+            dtMedewerkers.Columns.Add("own_hours", typeof(string));
+            dtMedewerkers.Columns.Add("dflt_time", typeof(string));
+            dtMedewerkers.Columns.Add("tel_bus", typeof(string));
+            dtMedewerkers.Columns.Add("tel_mob", typeof(string));
+            dtMedewerkers.Columns.Add("tel_priv", typeof(string));
+            dtMedewerkers.Columns.Add("st_street", typeof(string));
+            dtMedewerkers.Columns.Add("st_nr", typeof(string));
+            dtMedewerkers.Columns.Add("st_extra", typeof(string));
+            dtMedewerkers.Columns.Add("po_code", typeof(string));
+            dtMedewerkers.Columns.Add("po_city", typeof(string));
+            dtMedewerkers.Columns.Add("po_box", typeof(string));
             Boolean FirstRowAvailable = false;
             try
             {
-                FirstRowAvailable = (bool)ob2.GetType().InvokeMember("move_first", BindingFlags.InvokeMethod, 
-                    null, ob2, null);
+                FirstRowAvailable = (bool)oEM.GetType().InvokeMember("move_first", BindingFlags.InvokeMethod, 
+                    null, oEM, null);
             }
             catch
             {
-                return dtProject;
+                return dtMedewerkers;
             }
             do
             {
-                DataRow dr = dtProject.NewRow();
+                DataRow dr = dtMedewerkers.NewRow();
                 dr["adm_code"] = Adm_code;
                 string[] arrayVelden ={ "ad_name", "emp_nr", "fst_name", "fst_init", "address1",
                                         "city", "post_code", "comment1", "position", 
@@ -2872,7 +2872,7 @@ namespace VelmeVo
                 {
                     try
                     {
-                        dr[arrayVelden[i]] = AvGetField(ob2, arrayVelden[i]);
+                        dr[arrayVelden[i]] = AvGetField(oEM, arrayVelden[i]);
                     }
                     catch { }
                 }
@@ -2880,18 +2880,18 @@ namespace VelmeVo
                 {
                     if (dr["date_out"].GetType().ToString() == "System.DBNull")
                     {
-                        dtProject.Rows.Add(dr);
+                        dtMedewerkers.Rows.Add(dr);
                     }
                 }
                 else
                 {
-                    dtProject.Rows.Add(dr);
+                    dtMedewerkers.Rows.Add(dr);
                 }
-                FirstRowAvailable = (bool)ob2.GetType().InvokeMember("move_next", BindingFlags.InvokeMethod,
-                    null, ob2, null);
+                FirstRowAvailable = (bool)oEM.GetType().InvokeMember("move_next", BindingFlags.InvokeMethod,
+                    null, oEM, null);
             }
             while (FirstRowAvailable);
-            return dtProject;
+            return dtMedewerkers;
         }
         private DataTable AvKopieerSO9(Object Admin, bool AlleOrders, object AV)
         {
@@ -3180,12 +3180,12 @@ namespace VelmeVo
             Object OBI = AvBusObject(Admin, AVObject);
             if (OBI == null) { return null; }
             DataTable dt = new DataTable();
-            DataColumn customerName = new DataColumn();
-            customerName.MaxLength = 10;
-            customerName.Caption = "acct_nr";
-            customerName.ColumnName = "acct_nr";
-            customerName.DataType = typeof(string);
-            dt.Columns.Add(customerName);
+            DataColumn Kolom = new DataColumn();
+            Kolom.MaxLength = 10;
+            Kolom.Caption = "acct_nr";
+            Kolom.ColumnName = "acct_nr";
+            Kolom.DataType = typeof(string);
+            dt.Columns.Add(Kolom);
             dt.Columns.Add(new DataColumn("Acct_name", typeof(string)));
             dt.Columns.Add(new DataColumn("Acct_Link", typeof(string)));
             dt.Columns.Add(new DataColumn("Address1", typeof(string)));
@@ -3845,11 +3845,11 @@ namespace VelmeVo
                     dr["Sub_Nr"] = AvGetField(OBI, "sub_nr");
                     dr["Inv_Nr"] = AvGetField(OBI, "inv_nr");
                     Object Datum = AvGetField(OBI, "trn_date");
-                    DateTime TestMaxBalance;
+                    DateTime TrnDatum;
                     try
                     {
-                        TestMaxBalance = Convert.ToDateTime(Datum);
-                        dr["Trn_Date"] = TestMaxBalance;
+                        TrnDatum = Convert.ToDateTime(Datum);
+                        dr["Trn_Date"] = TrnDatum;
                     }
                     catch
                     {

@@ -37,9 +37,9 @@ namespace VelmeVo
 		{
 			if (e.RowIndex == -1 || e.ColumnIndex == -1) { return; }   // Headerregel overgeslagen.
 
-			string pubColumnName = this.dgvSelect.Columns[e.ColumnIndex].Name;
+			string sKolom = this.dgvSelect.Columns[e.ColumnIndex].Name;
 
-			switch (pubColumnName)
+			switch (sKolom)
 			{
 				case "knKies":
 					pubAdministratieCode = dgvSelect.Rows[e.RowIndex].Cells["ADM_CODE"].Value.ToString();

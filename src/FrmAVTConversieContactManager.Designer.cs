@@ -33,7 +33,7 @@ namespace VelmeVo
         {
             components = new System.ComponentModel.Container();
             dgvAdminList = new ZendatixUtil.ZendatixDataGridView();
-            knAccoutView = new ZendatixUtil.ZendatixButton();
+            knAccountView = new ZendatixUtil.ZendatixButton();
             toolTip1 = new System.Windows.Forms.ToolTip(components);
             knSluiten = new ZendatixUtil.ZendatixButton();
             tbGebruiker = new ZendatixUtil.ZendatixTextBox();
@@ -54,16 +54,16 @@ namespace VelmeVo
             dgvAdminList.TabIndex = 0;
             dgvAdminList.CellClick += dgvAdminList_CellClick;
             // 
-            // knAccoutView
+            // knAccountView
             // 
-            knAccoutView.Location = new System.Drawing.Point(22, 14);
-            knAccoutView.Name = "knAccoutView";
-            knAccoutView.Size = new System.Drawing.Size(85, 23);
-            knAccoutView.TabIndex = 1;
-            knAccoutView.Text = "AccountView";
-            toolTip1.SetToolTip(knAccoutView, "Leg contact met AccountView en haal een lijst met administraties op");
-            knAccoutView.UseVisualStyleBackColor = true;
-            knAccoutView.Click += knAccoutView_Click;
+            knAccountView.Location = new System.Drawing.Point(22, 14);
+            knAccountView.Name = "knAccountView";
+            knAccountView.Size = new System.Drawing.Size(85, 23);
+            knAccountView.TabIndex = 1;
+            knAccountView.Text = "AccountView";
+            toolTip1.SetToolTip(knAccountView, "Leg contact met AccountView en haal een lijst met administraties op");
+            knAccountView.UseVisualStyleBackColor = true;
+            knAccountView.Click += knAccountView_Click;
             // 
             // knSluiten
             // 
@@ -99,7 +99,7 @@ namespace VelmeVo
             Controls.Add(tbWachtwoord);
             Controls.Add(tbGebruiker);
             Controls.Add(knSluiten);
-            Controls.Add(knAccoutView);
+            Controls.Add(knAccountView);
             Controls.Add(dgvAdminList);
             Name = "frmAVTConversieContactManager";
             Text = "frmAVTConversie";
@@ -112,7 +112,7 @@ namespace VelmeVo
         #endregion
 
         private ZendatixUtil.ZendatixDataGridView dgvAdminList;
-        private ZendatixUtil.ZendatixButton knAccoutView;
+        private ZendatixUtil.ZendatixButton knAccountView;
         private ToolTip toolTip1;
         private ZendatixUtil.ZendatixButton knSluiten;
         private ZendatixUtil.ZendatixTextBox tbGebruiker;

@@ -29,15 +29,15 @@ namespace VelmeVo
             InitializeComponent();
         }
 
-        private void knAccoutView_Click(object sender, EventArgs e)
+        private void knAccountView_Click(object sender, EventArgs e)
         {
             // The dialog is shown only while no user name is present and gets this form as caller;
             // the hidden tbGebruiker and tbWachtwoord are what is later passed to AvLogin.
             if (tbGebruiker.Text == "")
             {
-                var frmAVAnmeldGegevens = new FrmAVAanlog();
-                frmAVAnmeldGegevens.AanroependFormulier = this;
-                frmAVAnmeldGegevens.ShowDialog();
+                var frmAVAanmeldGegevens = new FrmAVAanlog();
+                frmAVAanmeldGegevens.AanroependFormulier = this;
+                frmAVAanmeldGegevens.ShowDialog();
             }
 
             AV = oAV.AvOpen(ZendatixWachtWoord, false);

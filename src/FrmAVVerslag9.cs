@@ -31,10 +31,10 @@ namespace VelmeVo
         {
             if (Program.AVGebruiker == "")
             {
-                var frmAVAnmeldGegevens = new FrmAVAanlog();
-                frmAVAnmeldGegevens.ShowDialog();
-                Program.AVGebruiker = frmAVAnmeldGegevens.pubAVGebruiker;
-                Program.AVWachtwoord = frmAVAnmeldGegevens.pubAVWachtwoord;
+                var frmAVAanmeldGegevens = new FrmAVAanlog();
+                frmAVAanmeldGegevens.ShowDialog();
+                Program.AVGebruiker = frmAVAanmeldGegevens.pubAVGebruiker;
+                Program.AVWachtwoord = frmAVAanmeldGegevens.pubAVWachtwoord;
             }
 
             Program.AV = Program.oAV.AvOpen(Program.ZendatixWachtWoord, false);

@@ -101,7 +101,7 @@ namespace VelmeVo.Tests
             using (var scherm = new frmAVTConversieContactManager())
             {
                 scherm.Show();
-                Hulp.Klik(scherm, "knAccoutView");
+                Hulp.Klik(scherm, "knAccountView");
                 var grid = (DataGridView)scherm.Controls["dgvAdminList"];
                 Assert.Equal("100", grid.Rows[0].Cells["ADM_CODE"].Value);
                 Assert.Equal("Converteer", grid.Rows[0].Cells["knConverteer"].FormattedValue);
